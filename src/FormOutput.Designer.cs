@@ -1,0 +1,97 @@
+namespace AM_LANVENOR_Config_Tool
+{
+    partial class FormOutput
+    {
+        private void InitializeComponent()
+        {
+            this.groupBox1 = new System.Windows.Forms.GroupBox();
+            this.Auswahl = new System.Windows.Forms.Label();
+            this.label1 = new System.Windows.Forms.Label();
+            this.comboBoxChannel = new System.Windows.Forms.ComboBox();
+            this.ButtonSetzen = new System.Windows.Forms.Button();
+            this.comboBoxOutval = new System.Windows.Forms.ComboBox();
+            this.groupBox1.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // groupBox1
+            // 
+            this.groupBox1.Controls.Add(this.Auswahl);
+            this.groupBox1.Controls.Add(this.label1);
+            this.groupBox1.Controls.Add(this.comboBoxChannel);
+            this.groupBox1.Controls.Add(this.ButtonSetzen);
+            this.groupBox1.Controls.Add(this.comboBoxOutval);
+            this.groupBox1.Location = new System.Drawing.Point(12, 12);
+            this.groupBox1.Name = "groupBox1";
+            this.groupBox1.Size = new System.Drawing.Size(310, 108);
+            this.groupBox1.TabIndex = 4;
+            this.groupBox1.TabStop = false;
+            this.groupBox1.Text = "Ausgang";
+            // 
+            // Auswahl
+            // 
+            this.Auswahl.AutoSize = true;
+            this.Auswahl.Location = new System.Drawing.Point(91, 28);
+            this.Auswahl.Name = "Auswahl";
+            this.Auswahl.Size = new System.Drawing.Size(77, 13);
+            this.Auswahl.TabIndex = 4;
+            this.Auswahl.Text = "Ausgangswert:";
+            // 
+            // label1
+            // 
+            this.label1.AutoSize = true;
+            this.label1.Location = new System.Drawing.Point(6, 28);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(37, 13);
+            this.label1.TabIndex = 3;
+            this.label1.Text = "Kanal:";
+            // 
+            // comboBoxChannel
+            // 
+            this.comboBoxChannel.FormattingEnabled = true;
+            this.comboBoxChannel.Location = new System.Drawing.Point(6, 44);
+            this.comboBoxChannel.Name = "comboBoxChannel";
+            this.comboBoxChannel.Size = new System.Drawing.Size(79, 21);
+            this.comboBoxChannel.TabIndex = 2;
+            // 
+            // ButtonSetzen
+            // 
+            this.ButtonSetzen.Location = new System.Drawing.Point(6, 71);
+            this.ButtonSetzen.Name = "ButtonSetzen";
+            this.ButtonSetzen.Size = new System.Drawing.Size(298, 23);
+            this.ButtonSetzen.TabIndex = 0;
+            this.ButtonSetzen.Text = "Setzen";
+            this.ButtonSetzen.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.ButtonSetzen.UseVisualStyleBackColor = true;
+            this.ButtonSetzen.Click += new System.EventHandler(this.ButtonSetzen_Click_1);
+            // 
+            // comboBoxOutval
+            // 
+            this.comboBoxOutval.FormattingEnabled = true;
+            this.comboBoxOutval.Location = new System.Drawing.Point(91, 44);
+            this.comboBoxOutval.Name = "comboBoxOutval";
+            this.comboBoxOutval.Size = new System.Drawing.Size(213, 21);
+            this.comboBoxOutval.TabIndex = 1;
+            // 
+            // FormOutput
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(338, 144);
+            this.Controls.Add(this.groupBox1);
+            this.Name = "FormOutput";
+            this.Text = "Ausgang";
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormOutput_FormClosed);
+            this.groupBox1.ResumeLayout(false);
+            this.groupBox1.PerformLayout();
+            this.ResumeLayout(false);
+
+        }
+
+        private System.Windows.Forms.GroupBox groupBox1;
+        private System.Windows.Forms.Label Auswahl;
+        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.ComboBox comboBoxChannel;
+        private System.Windows.Forms.Button ButtonSetzen;
+        private System.Windows.Forms.ComboBox comboBoxOutval;
+    }
+}
