@@ -1301,6 +1301,33 @@ namespace AM_LANVENOR_Config_Tool
 
         }
 
+        private void button5_Click(object sender, EventArgs e)
+        {
+            SaveFileDialog saveFileDialog = new SaveFileDialog();
+            saveFileDialog.Filter = "CSV (*.csv)|*.csv";
+            if (saveFileDialog.ShowDialog() == DialogResult.OK) exportLogging(saveFileDialog.FileName);
+        }
+
+        /// <summary>
+        /// Writes a header of "Zeit" and the logging entries, then one line a sample slot
+        /// 1..ValueCounter-1: its time stamp and the value of each logging channel, split by ';'.
+        /// </summary>
+        public void exportLogging(string fileName)
+        {
+            using (System.IO.StreamWriter writer = new System.IO.StreamWriter(fileName))
+            {
+                string line = "Zeit";
+                foreach (object item in checkedListLogging.Items) line += ";" + item;
+                writer.WriteLine(line);
+                for (int n = 1; n < ValueCounter; n++)
+                {
+                    line = LoggchaennelTime[n].ToString("dd.MM.yyyy HH:mm:ss");
+                    for (int c = 1; c <= checkedListLogging.Items.Count; c++) line += ";" + Loggchaennel[c, n];
+                    writer.WriteLine(line);
+                }
+            }
+        }
+
         /// <summary>
         /// Restarts the plot at slot 1 without clearing the stored samples or the max/min scaling.
         /// </summary>

@@ -62,7 +62,7 @@ namespace AM_LANVENOR_Config_Tool
             // UdpTransport is left null, and only the Ethernet transport is used.
             m_networks.Add(pcap_device.Name, new Network(new ProfinetEthernetTransport(pcap_device), null));
 
-            string net_name = pcap_device.Description;
+            string net_name = pcap_device.Description ?? pcap_device.Name;
             // The prefix "Network adapter " is 16 characters long, so it is removed for the
             // display name.
             if (net_name.StartsWith("Network adapter "))
@@ -99,13 +99,14 @@ namespace AM_LANVENOR_Config_Tool
             }
         }
 
-        private static void device_OnPacketArrival(object sender, CaptureEventArgs e)
+        private static void device_OnPacketArrival(object sender, PacketCapture e)
         {
-            DateTime time = e.Packet.Timeval.Date;
-            int len = e.Packet.Data.Length;
+            var packet = e.GetPacket();
+            DateTime time = packet.Timeval.Date;
+            int len = packet.Data.Length;
             Console.WriteLine("{0}:{1}:{2},{3} Len={4}",
                 time.Hour, time.Minute, time.Second, time.Millisecond, len);
-            Console.WriteLine(e.Packet.ToString());
+            Console.WriteLine(packet.ToString());
         }
 
         private void Send(MemoryStream stream)

@@ -6,7 +6,7 @@ namespace AM_LANVENOR_Config_Tool
 {
     public partial class FormOutput : Form
     {
-        public FormOutput(int channelX,string mDeviceName,CaldaNia device,string comPort )
+        public FormOutput(int channelX,string mDeviceName,AMdevice device,string comPort )
         {
             InitializeComponent();
             DeviceName = mDeviceName;
@@ -64,7 +64,7 @@ namespace AM_LANVENOR_Config_Tool
            }
         string DeviceName;
         string com_port;
-        CaldaNia caldaNia;
+        AMdevice caldaNia;
         int channel = -1;
         byte[] val1 = new byte[5];
         byte[] val2 = new byte[5];
