@@ -70,7 +70,6 @@ namespace AM_LANVENOR_Config_Tool
                     else if (AMDev[i].TypeString == "8DM")
                     {
                         groupBoxConf.Visible = false;
-                        groupBoxError.Visible = false;
                     }
                     else if (AMDev[i].TypeString == "RC")
                     {
@@ -1021,22 +1020,18 @@ namespace AM_LANVENOR_Config_Tool
                         AMDev[i].Outputs_ = (byte)tempB; // speichern in Variabler ohne Plotnummer
                         for (int j = 0; j < 8; j++)
                         {
-                            // Bits are only ever set to 1 here, never cleared, so an output that
-                            // switches off keeps showing 1 until the array is reset elsewhere.
-                            if ((tempB & n) >= 1)
-                                AMDev[i].Outputs[j] = 1;
+                            AMDev[i].Outputs[j] = (tempB & n) >= 1 ? 1 : 0;
                             checkedListBoxOut.Items.Add(j.ToString() + " - " + AMDev[i].Outputs[j].ToString());
                             if (AMDev[i].OutputsChecked[j] == 0) checkedListBoxOut.SetItemChecked(checkedListBoxOut.Items.Count - 1, false);
                             else checkedListBoxOut.SetItemChecked(checkedListBoxOut.Items.Count - 1, true);
                             n *= 2;
                         }
-                        tempB = (byte)readDevice(96, 0, AMDev[i].address, 2, AMDev[i].Type);
+                        tempB = (byte)readDevice(98, 0, AMDev[i].address, 2, AMDev[i].Type);
                         AMDev[i].Outputs2_ = (byte)tempB;
                         n = 1;
                         for (int j = 0; j < 8; j++)
                         {
-                            if ((tempB & n) >= 1)
-                                AMDev[i].Outputs[j + 8] = 1;
+                            AMDev[i].Outputs[j + 8] = (tempB & n) >= 1 ? 1 : 0;
                             checkedListBoxOut.Items.Add((j + 8).ToString() + " - " + AMDev[i].Outputs[j + 8].ToString());
                             if (AMDev[i].OutputsChecked[j + 8] == 0) checkedListBoxOut.SetItemChecked(checkedListBoxOut.Items.Count - 1, false);
                             else checkedListBoxOut.SetItemChecked(checkedListBoxOut.Items.Count - 1, true);
