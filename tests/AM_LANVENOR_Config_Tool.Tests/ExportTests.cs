@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.IO;
 using System.Windows.Forms;
 using AM_LANVENOR_Config_Tool;
@@ -34,5 +35,35 @@ public class LoggingTests : BusTest
         Assert.Equal(3, lines.Length);
         Assert.EndsWith(";215;220", lines[1]);
         Assert.EndsWith(";215;220", lines[2]);
+    }
+
+    [Fact]
+    public void TickingAddsLoggingChannelsLoeschenAndNeuRestart()
+    {
+        var main = UI.Scan(bus.Port);
+        var device = UI.Open(main, 1);
+        var logging = LogTwoInputs(device);
+        var inputs = UI.Find<CheckedListBox>(device, "checkedListBoxIn");
+        inputs.SelectedIndex = 1;
+        inputs.SetItemChecked(1, false);
+        Assert.Equal(new object[] { "AI-RTD:1 0" }, logging.Items.Cast<object>());
+
+        var pn = UI.Open(main, 8);
+        UI.Click(pn, "buttonReadStatus");
+        var status = UI.Find<CheckedListBox>(pn, "checkedListBoxStatus");
+        status.SelectedIndex = 12;
+        status.SetItemChecked(12, true);
+        Assert.Equal(new object[] { "2PN:8S12" }, UI.Find<CheckedListBox>(pn, "checkedListLogging").Items.Cast<object>());
+
+        UI.Wait(() => false, 3500);
+        UI.Click(device, "button6");
+        string file = Path.GetTempFileName();
+        device.exportLogging(file);
+        Assert.Single(File.ReadAllLines(file));
+        File.Delete(file);
+        UI.Click(device, "button4");
+        Assert.Empty(logging.Items);
+        UI.Click(device, "buttonReadInputs");
+        Assert.Empty(inputs.CheckedItems);
     }
 }
