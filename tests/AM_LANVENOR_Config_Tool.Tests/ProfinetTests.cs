@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Net.NetworkInformation;
+using System.Windows.Forms;
+using AM_LANVENOR_Config_Tool;
+using SharpPcap;
+using Xunit;
+
+/// <summary>The Profinet window with two device stand-ins on lo; frames go to lo only.</summary>
+public class ProfinetWindowTests : IDisposable
+{
+    readonly StandIn first = new StandIn("ProfinetDevice.exe", "02-00-00-00-00-0A geraet-a lo");
+    readonly StandIn second = new StandIn("ProfinetDevice.exe", "02-00-00-00-00-0B geraet-b lo");
+    readonly FormEthernet form = new FormEthernet();
+    readonly TreeView tree;
+
+    public ProfinetWindowTests()
+    {
+        form.Show();
+        tree = UI.Find<TreeView>(form, "m_DeviceTree");
+        Assert.True(UI.Wait(() => tree.Nodes.ContainsKey("lo"), 10000), "lo is not listed");
+        tree.SelectedNode = tree.Nodes["lo"];
+    }
+
+    public void Dispose()
+    {
+        UI.CloseAll();
+        first.Dispose();
+        second.Dispose();
+    }
+
+    string[] Devices()
+    {
+        return tree.Nodes["lo"].Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(t => t).ToArray();
+    }
+
+    /// <summary>"Suche" on lo, then selects the device of that name.</summary>
+    void SucheAndSelect(string name)
+    {
+        tree.SelectedNode = tree.Nodes["lo"];
+        UI.Click(form, "buttonOK");
+        Assert.True(UI.Wait(() => Devices().Contains(name), 5000), "not found: " + name);
+        tree.SelectedNode = tree.Nodes["lo"].Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+    }
+
+    [Fact]
+    public void ListsTheAdapters()
+    {
+        Assert.Equal("lo", tree.Nodes["lo"].Text);
+    }
+
+    [Fact]
+    public void SucheListsEachDeviceByStationName()
+    {
+        SucheAndSelect("geraet-b");
+        Assert.Equal(new[] { "geraet-a", "geraet-b" }, Devices());
+    }
+
+    [Fact]
+    public void BlinkenMakesTheSelectedDeviceFlash()
+    {
+        SucheAndSelect("geraet-a");
+        UI.Click(form, "buttonBlink");
+        Assert.True(UI.Wait(() => first.Output.Contains("Blinken: geraet-a"), 5000));
+        Assert.DoesNotContain("Blinken: geraet-b", second.Output);
+    }
+
+    [Fact]
+    public void NameAendernRenamesTheSelectedDevice()
+    {
+        SucheAndSelect("geraet-a");
+        UI.Find<TextBox>(form, "textBox1").Text = "geraet-neu";
+        Assert.Null(UI.MessageOf(() => UI.Click(form, "button1")));
+        Assert.Contains("Neuer Name: geraet-neu", first.Output);
+        SucheAndSelect("geraet-neu");
+        Assert.Equal(new[] { "geraet-b", "geraet-neu" }, Devices());
+    }
+
+    [Fact]
+    public void NameAendernWithTheAdapterSelectedSendsNothing()
+    {
+        SucheAndSelect("geraet-a");
+        tree.SelectedNode = tree.Nodes["lo"];
+        UI.Find<TextBox>(form, "textBox1").Text = "geraet-neu";
+        UI.Click(form, "button1");
+        UI.Wait(() => false, 1000);
+        Assert.DoesNotContain(first.Output.Concat(second.Output), l => l.StartsWith("Neuer Name"));
+    }
+
+    [Fact]
+    public void OkClosesTheWindow()
+    {
+        UI.Click(form, "button2");
+        Assert.True(form.IsDisposed || !form.Visible);
+    }
+}
+
+public class ProfinetTransportTests
+{
+    [Fact]
+    public void DecodesAnIdentifyResponseAndRejectsOtherFrames()
+    {
+        var frame = new System.IO.MemoryStream();
+        Ethernet.Encode(frame, PhysicalAddress.Parse("01-0E-CF-00-00-00"), PhysicalAddress.Parse("02-00-00-00-00-0C"), Ethernet.Type.VLanTaggedFrame);
+        VLAN.Encode(frame, VLAN.Priorities.Priority0, VLAN.Type.PN);
+        RT.EncodeFrameId(frame, RT.FrameIds.DCP_Identify_ResPDU);
+        DCP.EncodeHeader(frame, DCP.ServiceIds.Identify_Response, 0x12345, 0, 10);
+        DCP.EncodeBlock(frame, DCP.BlockOptions.DeviceProperties_NameOfStation, 0, System.Text.Encoding.ASCII.GetBytes("dev"));
+        PhysicalAddress source; RT.FrameIds id; DCP.ServiceIds service; uint xid; ushort delay; Dictionary<DCP.BlockOptions, object> blocks;
+        Assert.True(DCP.Decode(frame.ToArray(), out source, out id, out service, out xid, out delay, out blocks));
+        Assert.Equal("02000000000C", source.ToString());
+        Assert.Equal(DCP.ServiceIds.Identify_Response, service);
+        Assert.Equal(0x12345u, xid);
+        Assert.Equal("dev", blocks[DCP.BlockOptions.DeviceProperties_NameOfStation]);
+        byte[] ipv4 = frame.ToArray();
+        ipv4[12] = 0x08; ipv4[13] = 0x00;
+        Assert.False(DCP.Decode(ipv4, out source, out id, out service, out xid, out delay, out blocks));
+    }
+
+    [Fact]
+    public void SetRequestWithoutAnswerThrowsAfterTheRetries()
+    {
+        var transport = new ProfinetEthernetTransport(CaptureDeviceList.Instance.Single(d => d.Name == "lo"));
+        transport.Open();
+        var watch = Stopwatch.StartNew();
+        Assert.Throws<TimeoutException>(() => transport.SendSetRequest(PhysicalAddress.Parse("02-00-00-00-00-FF"), 200, 2,
+            DCP.BlockOptions.DeviceProperties_NameOfStation, new byte[] { 0x61 }));
+        Assert.InRange(watch.ElapsedMilliseconds, 600, 3000);
+    }
+}
