@@ -294,15 +294,19 @@ public class ProfinetEthernetTransport
             m_set_response = blocks;
             m_set_done.Set();
         }
-        // A listener that fails (a closed window) does not end the capture for the others.
-        try
+        // Listeners run off the capture thread, so one that waits for its window does not hold
+        // back a set response; one that fails (a closed window) does not end the capture.
+        ThreadPool.QueueUserWorkItem(state =>
         {
-            OnDcpMessage?.Invoke(new ConnectionInfoEthernet(this, source), service_id, xid, delay, blocks);
-        }
-        catch (Exception ex)
-        {
-            Console.WriteLine(ex.Message);
-        }
+            try
+            {
+                OnDcpMessage?.Invoke(new ConnectionInfoEthernet(this, source), service_id, xid, delay, blocks);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+        });
     }
 
     MemoryStream Frame(PhysicalAddress destination, RT.FrameIds frame_id)

@@ -73,7 +73,7 @@ public class ProfinetWindowTests : IDisposable
         SucheAndSelect("geraet-a");
         UI.Find<TextBox>(form, "textBox1").Text = "geraet-neu";
         Assert.Null(UI.MessageOf(() => UI.Click(form, "button1")));
-        Assert.Contains("Neuer Name: geraet-neu", first.Output);
+        Assert.True(UI.Wait(() => first.Output.Contains("Neuer Name: geraet-neu"), 5000));
         SucheAndSelect("geraet-neu");
         Assert.Equal(new[] { "geraet-b", "geraet-neu" }, Devices());
     }
