@@ -159,47 +159,56 @@ public static class DCP
         EncodeBlock(stream, option, (ushort)qualifier, data);
     }
 
+    /// <summary>One decoded DCP frame.</summary>
+    public class Message
+    {
+        public PhysicalAddress Source;
+        public ServiceIds ServiceId;
+        public uint Xid;
+        public ushort ResponseDelay;
+        public Dictionary<BlockOptions, object> Blocks = new Dictionary<BlockOptions, object>();
+    }
+
     /// <summary>
-    /// Decodes a DCP frame (with or without VLAN tag). Returns false for any other frame.
+    /// Decodes a DCP frame (with or without VLAN tag); null for any other frame.
     /// NameOfStation gives a string, every other block its data bytes.
     /// </summary>
-    public static bool Decode(byte[] frame, out PhysicalAddress source, out RT.FrameIds frame_id, out ServiceIds service_id, out uint xid, out ushort response_delay, out Dictionary<BlockOptions, object> blocks)
+    public static Message Decode(byte[] frame)
     {
-        source = null; frame_id = 0; service_id = 0; xid = 0; response_delay = 0; blocks = null;
         int pos = 12;
-        if (frame.Length < 16) return false;
+        if (frame.Length < 16) return null;
         if (ReadUInt16(frame, pos) == (ushort)Ethernet.Type.VLanTaggedFrame) pos += 4;
-        if (frame.Length < pos + 12 || ReadUInt16(frame, pos) != (ushort)VLAN.Type.PN) return false;
-        frame_id = (RT.FrameIds)ReadUInt16(frame, pos + 2);
+        if (frame.Length < pos + 14 || ReadUInt16(frame, pos) != (ushort)VLAN.Type.PN) return null;
+        var frame_id = (RT.FrameIds)ReadUInt16(frame, pos + 2);
         if (frame_id != RT.FrameIds.DCP_Get_Set_PDU && frame_id != RT.FrameIds.DCP_Identify_ReqPDU && frame_id != RT.FrameIds.DCP_Identify_ResPDU)
-            return false;
+            return null;
+        var message = new Message();
         byte[] mac = new byte[6];
         Array.Copy(frame, 6, mac, 0, 6);
-        source = new PhysicalAddress(mac);
+        message.Source = new PhysicalAddress(mac);
         pos += 4;
-        service_id = (ServiceIds)ReadUInt16(frame, pos);
-        xid = (uint)(ReadUInt16(frame, pos + 2) << 16 | ReadUInt16(frame, pos + 4));
-        response_delay = ReadUInt16(frame, pos + 6);
+        message.ServiceId = (ServiceIds)ReadUInt16(frame, pos);
+        message.Xid = (uint)(ReadUInt16(frame, pos + 2) << 16 | ReadUInt16(frame, pos + 4));
+        message.ResponseDelay = ReadUInt16(frame, pos + 6);
         int end = Math.Min(frame.Length, pos + 10 + ReadUInt16(frame, pos + 8));
         // Responses carry BlockInfo and set requests BlockQualifier before the data; identify
         // and get requests and Control/Response carry none.
-        bool info = service_id != ServiceIds.Identify_Request && service_id != ServiceIds.Get_Request;
-        blocks = new Dictionary<BlockOptions, object>();
+        bool info = message.ServiceId != ServiceIds.Identify_Request && message.ServiceId != ServiceIds.Get_Request;
         for (pos += 10; pos + 4 <= end;)
         {
             var option = (BlockOptions)ReadUInt16(frame, pos);
             int length = ReadUInt16(frame, pos + 2);
             int skip = info && option != BlockOptions.Control_Response ? 2 : 0;
-            if (pos + 4 + length > end || length < skip) return false;
+            if (pos + 4 + length > end || length < skip) return null;
             byte[] data = new byte[length - skip];
             Array.Copy(frame, pos + 4 + skip, data, 0, data.Length);
             if (option == BlockOptions.DeviceProperties_NameOfStation)
-                blocks[option] = System.Text.Encoding.ASCII.GetString(data);
+                message.Blocks[option] = System.Text.Encoding.ASCII.GetString(data);
             else
-                blocks[option] = data;
+                message.Blocks[option] = data;
             pos += 4 + length + length % 2;
         }
-        return true;
+        return message;
     }
 }
 
@@ -281,17 +290,12 @@ public class ProfinetEthernetTransport
 
     void OnPacketArrival(object sender, PacketCapture e)
     {
-        PhysicalAddress source;
-        RT.FrameIds frame_id;
-        DCP.ServiceIds service_id;
-        uint xid;
-        ushort delay;
-        Dictionary<DCP.BlockOptions, object> blocks;
-        if (!DCP.Decode(e.GetPacket().Data, out source, out frame_id, out service_id, out xid, out delay, out blocks))
+        var message = DCP.Decode(e.GetPacket().Data);
+        if (message == null)
             return;
-        if (service_id == DCP.ServiceIds.Set_Response && xid == m_wait_xid)
+        if (message.ServiceId == DCP.ServiceIds.Set_Response && message.Xid == m_wait_xid)
         {
-            m_set_response = blocks;
+            m_set_response = message.Blocks;
             m_set_done.Set();
         }
         // Listeners run off the capture thread, so one that waits for its window does not hold
@@ -300,7 +304,7 @@ public class ProfinetEthernetTransport
         {
             try
             {
-                OnDcpMessage?.Invoke(new ConnectionInfoEthernet(this, source), service_id, xid, delay, blocks);
+                OnDcpMessage?.Invoke(new ConnectionInfoEthernet(this, message.Source), message.ServiceId, message.Xid, message.ResponseDelay, message.Blocks);
             }
             catch (Exception ex)
             {

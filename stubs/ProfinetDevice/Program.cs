@@ -30,23 +30,18 @@ class ProfinetDevice
     static void OnPacketArrival(object sender, PacketCapture e)
     {
         byte[] frame = e.GetPacket().Data;
-        PhysicalAddress source;
-        RT.FrameIds frame_id;
-        DCP.ServiceIds service_id;
-        uint xid;
-        ushort delay;
-        Dictionary<DCP.BlockOptions, object> blocks;
-        if (!DCP.Decode(frame, out source, out frame_id, out service_id, out xid, out delay, out blocks))
+        var message = DCP.Decode(frame);
+        if (message == null)
             return;
         var blocks_out = new MemoryStream();
-        if (service_id == DCP.ServiceIds.Identify_Request)
+        if (message.ServiceId == DCP.ServiceIds.Identify_Request)
         {
             DCP.EncodeBlock(blocks_out, DCP.BlockOptions.DeviceProperties_NameOfStation, 0, System.Text.Encoding.ASCII.GetBytes(name));
-            Reply(source, RT.FrameIds.DCP_Identify_ResPDU, DCP.ServiceIds.Identify_Response, xid, blocks_out);
+            Reply(message.Source, RT.FrameIds.DCP_Identify_ResPDU, DCP.ServiceIds.Identify_Response, message.Xid, blocks_out);
         }
-        else if (service_id == DCP.ServiceIds.Set_Request && frame.Take(6).SequenceEqual(mac.GetAddressBytes()))
+        else if (message.ServiceId == DCP.ServiceIds.Set_Request && frame.Take(6).SequenceEqual(mac.GetAddressBytes()))
         {
-            foreach (var block in blocks)
+            foreach (var block in message.Blocks)
             {
                 if (block.Key == DCP.BlockOptions.DeviceProperties_NameOfStation)
                 {
@@ -60,7 +55,7 @@ class ProfinetDevice
                 DCP.WriteUInt16(blocks_out, 3);
                 blocks_out.Write(new byte[] { (byte)((ushort)block.Key >> 8), (byte)block.Key, 0, 0 }, 0, 4);
             }
-            Reply(source, RT.FrameIds.DCP_Get_Set_PDU, DCP.ServiceIds.Set_Response, xid, blocks_out);
+            Reply(message.Source, RT.FrameIds.DCP_Get_Set_PDU, DCP.ServiceIds.Set_Response, message.Xid, blocks_out);
         }
     }
 

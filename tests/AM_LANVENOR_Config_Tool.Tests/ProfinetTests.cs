@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Net.NetworkInformation;
@@ -108,15 +107,14 @@ public class ProfinetTransportTests
         RT.EncodeFrameId(frame, RT.FrameIds.DCP_Identify_ResPDU);
         DCP.EncodeHeader(frame, DCP.ServiceIds.Identify_Response, 0x12345, 0, 10);
         DCP.EncodeBlock(frame, DCP.BlockOptions.DeviceProperties_NameOfStation, 0, System.Text.Encoding.ASCII.GetBytes("dev"));
-        PhysicalAddress source; RT.FrameIds id; DCP.ServiceIds service; uint xid; ushort delay; Dictionary<DCP.BlockOptions, object> blocks;
-        Assert.True(DCP.Decode(frame.ToArray(), out source, out id, out service, out xid, out delay, out blocks));
-        Assert.Equal("02000000000C", source.ToString());
-        Assert.Equal(DCP.ServiceIds.Identify_Response, service);
-        Assert.Equal(0x12345u, xid);
-        Assert.Equal("dev", blocks[DCP.BlockOptions.DeviceProperties_NameOfStation]);
+        var message = DCP.Decode(frame.ToArray());
+        Assert.Equal("02000000000C", message.Source.ToString());
+        Assert.Equal(DCP.ServiceIds.Identify_Response, message.ServiceId);
+        Assert.Equal(0x12345u, message.Xid);
+        Assert.Equal("dev", message.Blocks[DCP.BlockOptions.DeviceProperties_NameOfStation]);
         byte[] ipv4 = frame.ToArray();
         ipv4[12] = 0x08; ipv4[13] = 0x00;
-        Assert.False(DCP.Decode(ipv4, out source, out id, out service, out xid, out delay, out blocks));
+        Assert.Null(DCP.Decode(ipv4));
     }
 
     [Fact]
