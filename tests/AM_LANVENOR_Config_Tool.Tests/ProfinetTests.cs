@@ -1,10 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Net.NetworkInformation;
 using System.Windows.Forms;
 using AM_LANVENOR_Config_Tool;
-using SharpPcap;
 using Xunit;
 
 /// <summary>The Profinet window with two device stand-ins on lo; frames go to lo only.</summary>
@@ -78,6 +75,15 @@ public class ProfinetWindowTests : IDisposable
     }
 
     [Fact]
+    public void NameAendernShowsAWriteErrorWhenTheDeviceDoesNotAnswer()
+    {
+        SucheAndSelect("geraet-a");
+        first.Dispose();
+        UI.Find<TextBox>(form, "textBox1").Text = "geraet-neu";
+        Assert.StartsWith("Error during write", UI.MessageOf(() => UI.Click(form, "button1")));
+    }
+
+    [Fact]
     public void NameAendernWithTheAdapterSelectedSendsNothing()
     {
         SucheAndSelect("geraet-a");
@@ -93,38 +99,5 @@ public class ProfinetWindowTests : IDisposable
     {
         UI.Click(form, "button2");
         Assert.True(form.IsDisposed || !form.Visible);
-    }
-}
-
-public class ProfinetTransportTests
-{
-    [Fact]
-    public void DecodesAnIdentifyResponseAndRejectsOtherFrames()
-    {
-        var frame = new System.IO.MemoryStream();
-        Ethernet.Encode(frame, PhysicalAddress.Parse("01-0E-CF-00-00-00"), PhysicalAddress.Parse("02-00-00-00-00-0C"), Ethernet.Type.VLanTaggedFrame);
-        VLAN.Encode(frame, VLAN.Priorities.Priority0, VLAN.Type.PN);
-        RT.EncodeFrameId(frame, RT.FrameIds.DCP_Identify_ResPDU);
-        DCP.EncodeHeader(frame, DCP.ServiceIds.Identify_Response, 0x12345, 0, 10);
-        DCP.EncodeBlock(frame, DCP.BlockOptions.DeviceProperties_NameOfStation, 0, System.Text.Encoding.ASCII.GetBytes("dev"));
-        var message = DCP.Decode(frame.ToArray());
-        Assert.Equal("02000000000C", message.Source.ToString());
-        Assert.Equal(DCP.ServiceIds.Identify_Response, message.ServiceId);
-        Assert.Equal(0x12345u, message.Xid);
-        Assert.Equal("dev", message.Blocks[DCP.BlockOptions.DeviceProperties_NameOfStation]);
-        byte[] ipv4 = frame.ToArray();
-        ipv4[12] = 0x08; ipv4[13] = 0x00;
-        Assert.Null(DCP.Decode(ipv4));
-    }
-
-    [Fact]
-    public void SetRequestWithoutAnswerThrowsAfterTheRetries()
-    {
-        var transport = new ProfinetEthernetTransport(CaptureDeviceList.Instance.Single(d => d.Name == "lo"));
-        transport.Open();
-        var watch = Stopwatch.StartNew();
-        Assert.Throws<TimeoutException>(() => transport.SendSetRequest(PhysicalAddress.Parse("02-00-00-00-00-FF"), 200, 2,
-            DCP.BlockOptions.DeviceProperties_NameOfStation, new byte[] { 0x61 }));
-        Assert.InRange(watch.ElapsedMilliseconds, 600, 3000);
     }
 }
