@@ -32,6 +32,14 @@ public class ProfinetWindowTests : IDisposable
         return tree.Nodes["lo"].Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(t => t).ToArray();
     }
 
+    /// <summary>Asserts the listed devices once they are the expected ones, or after a few
+    /// seconds: each stand-in answers on its own, so one may be listed after the other.</summary>
+    void AssertListed(params string[] expected)
+    {
+        UI.Wait(() => Devices().SequenceEqual(expected), 3000);
+        Assert.Equal(expected, Devices());
+    }
+
     /// <summary>"Suche" on lo, then selects the device of that name.</summary>
     void SucheAndSelect(string name)
     {
@@ -51,7 +59,7 @@ public class ProfinetWindowTests : IDisposable
     public void SucheListsEachDeviceByStationName()
     {
         SucheAndSelect("geraet-b");
-        Assert.Equal(new[] { "geraet-a", "geraet-b" }, Devices());
+        AssertListed("geraet-a", "geraet-b");
     }
 
     [Fact]
@@ -71,7 +79,7 @@ public class ProfinetWindowTests : IDisposable
         Assert.Null(UI.MessageOf(() => UI.Click(form, "button1")));
         Assert.True(UI.Wait(() => first.Output.Contains("Neuer Name: geraet-neu"), 5000));
         SucheAndSelect("geraet-neu");
-        Assert.Equal(new[] { "geraet-b", "geraet-neu" }, Devices());
+        AssertListed("geraet-b", "geraet-neu");
     }
 
     [Fact]
