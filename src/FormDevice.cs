@@ -197,7 +197,7 @@ namespace AM_LANVENOR_Config_Tool
                 float xStepWidth;
                 // Berechnung der x und y Werte für den Bildschirm
                 if (ValueCounter == 1) xStepWidth = xWidth;
-                else xStepWidth = xWidth / (ValueCounter - 1);
+                else xStepWidth = (float)xWidth / (ValueCounter - 1);
                 Loggchaennel_X[channel] = (int)((cnt - 1) * xStepWidth);
                 // A maximum of 0 or less would divide by zero, so the sample is pinned to the
                 // baseline instead. Example: value 50, height 287, max 100 gives 143, then 287-143
@@ -222,7 +222,7 @@ namespace AM_LANVENOR_Config_Tool
                 float xStepWidth;
                 // Berechnung der x und y Werte für den Bildschirm
                 if (ValueCounter == 1) xStepWidth = xWidth;
-                else xStepWidth = xWidth / (ValueCounter - 1);
+                else xStepWidth = (float)xWidth / (ValueCounter - 1);
                 Loggchaennel_X[channel] = (int)((cnt - 1) * xStepWidth);
                 // The +1 keeps this path free of division by zero even when the maximum is 0.
                 // Negative maxima of -1 would still divide by zero.
@@ -281,7 +281,7 @@ namespace AM_LANVENOR_Config_Tool
             bool loggingON = false;
             // Drawing uses CreateGraphics rather than Paint, so the plot is not kept and vanishes
             // whenever the picture box repaints.
-            pictureBoxLog.CreateGraphics().Clear(Color.White);
+            using (Graphics graphics = pictureBoxLog.CreateGraphics()) graphics.Clear(Color.White);
 
             // Every AMDev entry is dereferenced here, so the table must contain no null entries
             // while logging runs.
@@ -311,10 +311,9 @@ namespace AM_LANVENOR_Config_Tool
 						for (int n = 1; n <= ValueCounter; n++)
 						{
 							calcXYvalues(AMDev[i].InputsChecked[j], i, j, 1, pictureBoxLog.Width, pictureBoxLog.Height, n);
-							// A new Pen and Graphics are created for each segment and never
-							// disposed. Each tick therefore allocates GDI objects in proportion to
-							// the number of samples times the number of channels.
-							pictureBoxLog.CreateGraphics().DrawLine(new Pen(Brushes.DimGray, 2), getLastX(AMDev[i].InputsChecked[j]), getLastY(AMDev[i].InputsChecked[j]), getX(AMDev[i].InputsChecked[j]), getY(AMDev[i].InputsChecked[j]));
+							// The Graphics and Pen of each segment are disposed once it is drawn.
+							using (Graphics graphics = pictureBoxLog.CreateGraphics()) using (Pen pen = new Pen(Brushes.DimGray, 2))
+								graphics.DrawLine(pen, getLastX(AMDev[i].InputsChecked[j]), getLastY(AMDev[i].InputsChecked[j]), getX(AMDev[i].InputsChecked[j]), getY(AMDev[i].InputsChecked[j]));
 							afterCalcXYvalues(AMDev[i].InputsChecked[j]);
 						}
 						// Any active channel lets the slot counter advance; with none, the counter
@@ -344,7 +343,8 @@ namespace AM_LANVENOR_Config_Tool
 						for (int n = 1; n <= ValueCounter; n++)
 						{
 							calcXYvalues(AMDev[i].StatusChecked[j], i, j, 2, pictureBoxLog.Width, pictureBoxLog.Height, n);
-							pictureBoxLog.CreateGraphics().DrawLine(new Pen(Brushes.DimGray, 2), getLastX(AMDev[i].StatusChecked[j]), getLastY(AMDev[i].StatusChecked[j]), getX(AMDev[i].StatusChecked[j]), getY(AMDev[i].StatusChecked[j]));
+							using (Graphics graphics = pictureBoxLog.CreateGraphics()) using (Pen pen = new Pen(Brushes.DimGray, 2))
+								graphics.DrawLine(pen, getLastX(AMDev[i].StatusChecked[j]), getLastY(AMDev[i].StatusChecked[j]), getX(AMDev[i].StatusChecked[j]), getY(AMDev[i].StatusChecked[j]));
 							afterCalcXYvalues(AMDev[i].StatusChecked[j]);
 						}
 						loggingON = true;
