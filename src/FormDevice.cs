@@ -387,13 +387,13 @@ namespace AM_LANVENOR_Config_Tool
                         
             if (myport != null && mybaud != null && myparity!=null)
             {
-                // A new port object is opened for every call. If an earlier call returned without
-                // Close, the COM port stays held and Open throws here, which shows
-                // "Schnittstellenfehler".
+                // A new port object is opened for every call, and every return after Open closes
+                // it again, so the next call can open the COM port.
                 myserialportX = new SerialPort();
                 myserialportX.PortName = myport;
                 myserialportX.BaudRate = Int32.Parse(mybaud);
                 myserialportX.Parity = (Parity)Enum.Parse(typeof(Parity), myparity);
+                myserialportX.ReadTimeout = 500;
                 try
                 {
                     myserialportX.Open();
@@ -414,9 +414,10 @@ namespace AM_LANVENOR_Config_Tool
             }
 
             // Any byte pending right after opening is treated as a busy or garbled bus, and the
-            // read is aborted. The port is left open on this path.
+            // read is aborted.
             if (myserialportX.BytesToRead>0)
             {
+                myserialportX.Close();
                 MessageBox.Show("Schnittstellenfehler 11");
                 checkBoxReadInputs.Checked = false;
                 return 0;
@@ -446,6 +447,7 @@ namespace AM_LANVENOR_Config_Tool
 
             if (myserialportX.BytesToRead > 0)
             {
+                myserialportX.Close();
                 MessageBox.Show("Schnittstellenfehler 11");
                 checkBoxReadInputs.Checked = false;
                 return 0;
@@ -470,11 +472,21 @@ namespace AM_LANVENOR_Config_Tool
                 // Antwort lesen blockieren
                 rx = new byte[11];
                 int i = 0;
-                // ReadByte blocks with no timeout set, so a silent device freezes the UI thread
-                // here.
-                while (i < 11) {
-                    rx[i] = System.Convert.ToByte(myserialportX.ReadByte());
-                    i++;
+                // A silent device makes ReadByte throw after ReadTimeout; the port is closed and 0
+                // returned.
+                try
+                {
+                    while (i < 11) {
+                        rx[i] = System.Convert.ToByte(myserialportX.ReadByte());
+                        i++;
+                    }
+                }
+                catch (TimeoutException)
+                {
+                    myserialportX.Close();
+                    MessageBox.Show("Schnittstellenfehler");
+                    checkBoxReadInputs.Checked = false;
+                    return 0;
                 }
             }
 
@@ -483,6 +495,7 @@ namespace AM_LANVENOR_Config_Tool
             if (myserialportX.BytesToRead > 0)
             {
                 myserialportX.DiscardOutBuffer();
+                myserialportX.Close();
                 MessageBox.Show("Schnittstellenfehler 11");
                 checkBoxReadInputs.Checked = false;
                 return 0;
@@ -509,9 +522,19 @@ namespace AM_LANVENOR_Config_Tool
                         // Antwort lesen blockieren
                         rx = new byte[11];
                         int i = 0;
-                        while (i < 11) {
-                            rx[i] = System.Convert.ToByte(myserialportX.ReadByte());
-                            i++;
+                        try
+                        {
+                            while (i < 11) {
+                                rx[i] = System.Convert.ToByte(myserialportX.ReadByte());
+                                i++;
+                            }
+                        }
+                        catch (TimeoutException)
+                        {
+                            myserialportX.Close();
+                            MessageBox.Show("Schnittstellenfehler");
+                            checkBoxReadInputs.Checked = false;
+                            return 0;
                         }
                     }
                     myserialportX.Close();
@@ -548,13 +571,24 @@ namespace AM_LANVENOR_Config_Tool
                 rx[6] = 0;
                 rx[7] = 0;
                 int i = 0;
-                while (i < 11) {
-                    rx[i] = System.Convert.ToByte(myserialportX.ReadByte());
-                    i++;
+                try
+                {
+                    while (i < 11) {
+                        rx[i] = System.Convert.ToByte(myserialportX.ReadByte());
+                        i++;
+                    }
+                }
+                catch (TimeoutException)
+                {
+                    myserialportX.Close();
+                    MessageBox.Show("Schnittstellenfehler");
+                    checkBoxReadInputs.Checked = false;
+                    return 0;
                 }
 
                 if (myserialportX.BytesToRead > 0)
                 {
+                    myserialportX.Close();
                     MessageBox.Show("Schnittstellenfehler 11");
                     checkBoxReadInputs.Checked = false;
                     return 0;
@@ -562,6 +596,7 @@ namespace AM_LANVENOR_Config_Tool
                 else
                     if (rx[0] == 1 && rx[3] == index2 && rx[4] == index1 && dev != rx[1])
                     {
+                        myserialportX.Close();
                         return 0;
                     }
                     else
@@ -619,6 +654,7 @@ namespace AM_LANVENOR_Config_Tool
 
             if (myserialportX.BytesToRead > 0)
             {
+                myserialportX.Close();
                 MessageBox.Show("Schnittstellenfehler 11");
                 checkBoxReadInputs.Checked = false;
                 return 0;
@@ -675,6 +711,7 @@ namespace AM_LANVENOR_Config_Tool
                 myserialportX.PortName = myport;
                 myserialportX.BaudRate = Int32.Parse(mybaud);
                 myserialportX.Parity = (Parity)Enum.Parse(typeof(Parity), myparity);
+                myserialportX.ReadTimeout = 500;
                 try
                 {
                     myserialportX.Open();
@@ -732,9 +769,19 @@ namespace AM_LANVENOR_Config_Tool
                 myserialportX.Write(tx, 0, 12);
                 System.Threading.Thread.Sleep(2);
                 n = 0;
-                while (n < 11) {
-                    rx[n] = System.Convert.ToByte(myserialportX.ReadByte());
-                    n++;
+                try
+                {
+                    while (n < 11) {
+                        rx[n] = System.Convert.ToByte(myserialportX.ReadByte());
+                        n++;
+                    }
+                }
+                catch (TimeoutException)
+                {
+                    myserialportX.Close();
+                    MessageBox.Show("Schnittstellenfehler");
+                    checkBoxReadInputs.Checked = false;
+                    return 0;
                 }
                 // A reply from another address is rejected only if it is otherwise well-formed.
                 // Any other mismatch is accepted as this device's value.
@@ -742,7 +789,7 @@ namespace AM_LANVENOR_Config_Tool
                 {
                     if (rx[0] == 1 && rx[3] == index2 && rx[4] == index1)
                     {
-                        // This early return leaves the port open, so the next call's Open fails.
+                        myserialportX.Close();
                         return 0;
                     }
                 }
@@ -766,14 +813,25 @@ namespace AM_LANVENOR_Config_Tool
                 myserialportX.Write(tx, 0, 12);
                 System.Threading.Thread.Sleep(2);
                 n = 0;
-                while (n < 11) {
-                    rx[n] = System.Convert.ToByte(myserialportX.ReadByte());
-                    n++;
+                try
+                {
+                    while (n < 11) {
+                        rx[n] = System.Convert.ToByte(myserialportX.ReadByte());
+                        n++;
+                    }
+                }
+                catch (TimeoutException)
+                {
+                    myserialportX.Close();
+                    MessageBox.Show("Schnittstellenfehler");
+                    checkBoxReadInputs.Checked = false;
+                    return 0;
                 }
                 if (dev != rx[1])
                 {
                     if (rx[0] == 1 && rx[3] == index2 && rx[4] == index1)
                     {
+                        myserialportX.Close();
                         return 0;
                     }
                 }

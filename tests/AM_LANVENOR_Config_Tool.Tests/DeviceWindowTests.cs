@@ -117,6 +117,14 @@ public class DeviceWindowTests : BusTest
     }
 
     [Fact]
+    public void EinlesenShowsSchnittstellenfehlerWhenTheModuleDoesNotAnswer()
+    {
+        var di = Open(2);
+        bus.Sim.Dispose();
+        Assert.Equal("Schnittstellenfehler", UI.MessageOf(() => UI.Click(di, "buttonReadInputs")));
+    }
+
+    [Fact]
     public void ZyklischFollowsTheBus()
     {
         var dm = Open(6);
