@@ -164,6 +164,7 @@ namespace AM_LANVENOR_Config_Tool
                 sPort.PortName = com_port;
                 sPort.BaudRate = int.Parse(speed);
                 sPort.Parity = (Parity)Enum.Parse(typeof(Parity), par);
+                sPort.ReadTimeout = 500;
                 // The port is opened only once speed and parity have been set, so the link runs at
                 // 115200 baud with Parity.None ("0" parses to value 0).
                 sPort.Open();
@@ -176,28 +177,87 @@ namespace AM_LANVENOR_Config_Tool
             byte[] befehl = new byte[12];
             byte[] antw = new byte[11];
 
-            if(DeviceName == "AI-RTD")
+            try
             {
-                if(comboBoxChannel.SelectedIndex == 1)
+                if(DeviceName == "AI-RTD")
                 {
-                    // Channels are numbered 1 to 8 on the wire, so i runs from 0 to 7 and is sent
-                    // as i + 1.
-                    while(i < 8)
+                    if(comboBoxChannel.SelectedIndex == 1)
                     {
-                        //Writing the config
+                        // Channels are numbered 1 to 8 on the wire, so i runs from 0 to 7 and is sent
+                        // as i + 1.
+                        while(i < 8)
+                        {
+                            //Writing the config
+                            befehl[0] = Convert.ToByte(48); //0
+                            // Bytes 0 to 2 are the ASCII characters '0', '9', '8'; the frame is a
+                            // fixed 12 bytes, and every reply is read as exactly 11 bytes before the
+                            // next frame goes out.
+                            befehl[1] = Convert.ToByte(57); //9
+                            befehl[2] = Convert.ToByte(56); //8 -> Binary Command
+                            // The module address must fit in one byte, or Convert.ToByte throws an
+                            // OverflowException.
+                            befehl[3] = Convert.ToByte(amDevice.address); //Adresse
+                            befehl[4] = Convert.ToByte(47);
+                            befehl[5] = Convert.ToByte(1);
+                            befehl[6] = Convert.ToByte(32);
+                            befehl[7] = Convert.ToByte(i + 1); // Channel1
+                            befehl[8] = Convert.ToByte(Config1[comboBoxConfig.SelectedIndex]);
+                            befehl[9] = Convert.ToByte(0);
+                            befehl[10] = Convert.ToByte(0);
+                            befehl[11] = Convert.ToByte(0);
+
+                            sPort.Write(befehl, 0, 12);
+
+                            j = 0;
+                            while (j < 11)
+                            {
+                                // ReadByte waits up to ReadTimeout for each byte; the reply is only
+                                // drained, never checked, but it must be fully consumed so the next
+                                // reply starts at its own first byte.
+                                antw[j] = Convert.ToByte(sPort.ReadByte());
+                                j++;
+                            }
+
+                            //Writing the second configbyte
+                            befehl[0] = Convert.ToByte(48); //0
+                            befehl[1] = Convert.ToByte(57); //9
+                            befehl[2] = Convert.ToByte(56); //8 -> Binary Command
+                            befehl[3] = Convert.ToByte(amDevice.address); //Adresse
+                            befehl[4] = Convert.ToByte(47);
+                            befehl[5] = Convert.ToByte(1);
+                            befehl[6] = Convert.ToByte(32);
+                            // The second config byte of a channel sits 8 positions above the first, so
+                            // channel 3 (i = 2) writes Config1 to position 3 and Config2 to position
+                            // 11.
+                            befehl[7] = Convert.ToByte(i + 1 + 8); // Channel1 + 8
+                            befehl[8] = Convert.ToByte(Config2[comboBoxConfig.SelectedIndex]);
+                            befehl[9] = Convert.ToByte(0);
+                            befehl[10] = Convert.ToByte(0);
+                            befehl[11] = Convert.ToByte(0);
+
+                            sPort.Write(befehl, 0, 12);
+
+                            j = 0;
+                            while (j < 11)
+                            {
+                                antw[j] = Convert.ToByte(sPort.ReadByte());
+                                j++;
+                            }
+                        
+                            i++;
+                        }
+                    }
+                    else
+                    {
+                        //Writing the first configbyte
                         befehl[0] = Convert.ToByte(48); //0
-                        // Bytes 0 to 2 are the ASCII characters '0', '9', '8'; the frame is a
-                        // fixed 12 bytes, and every reply is read as exactly 11 bytes before the
-                        // next frame goes out.
                         befehl[1] = Convert.ToByte(57); //9
                         befehl[2] = Convert.ToByte(56); //8 -> Binary Command
-                        // The module address must fit in one byte, or Convert.ToByte throws an
-                        // OverflowException.
                         befehl[3] = Convert.ToByte(amDevice.address); //Adresse
                         befehl[4] = Convert.ToByte(47);
                         befehl[5] = Convert.ToByte(1);
                         befehl[6] = Convert.ToByte(32);
-                        befehl[7] = Convert.ToByte(i + 1); // Channel1
+                        befehl[7] = Convert.ToByte(channel + 1); // Channel1
                         befehl[8] = Convert.ToByte(Config1[comboBoxConfig.SelectedIndex]);
                         befehl[9] = Convert.ToByte(0);
                         befehl[10] = Convert.ToByte(0);
@@ -208,9 +268,6 @@ namespace AM_LANVENOR_Config_Tool
                         j = 0;
                         while (j < 11)
                         {
-                            // ReadByte blocks until a byte arrives; the reply is only drained,
-                            // never checked, but it must be fully consumed so the next reply
-                            // starts at its own first byte.
                             antw[j] = Convert.ToByte(sPort.ReadByte());
                             j++;
                         }
@@ -223,10 +280,7 @@ namespace AM_LANVENOR_Config_Tool
                         befehl[4] = Convert.ToByte(47);
                         befehl[5] = Convert.ToByte(1);
                         befehl[6] = Convert.ToByte(32);
-                        // The second config byte of a channel sits 8 positions above the first, so
-                        // channel 3 (i = 2) writes Config1 to position 3 and Config2 to position
-                        // 11.
-                        befehl[7] = Convert.ToByte(i + 1 + 8); // Channel1 + 8
+                        befehl[7] = Convert.ToByte(channel + 1 + 8); // Channel1 + 8
                         befehl[8] = Convert.ToByte(Config2[comboBoxConfig.SelectedIndex]);
                         befehl[9] = Convert.ToByte(0);
                         befehl[10] = Convert.ToByte(0);
@@ -240,69 +294,46 @@ namespace AM_LANVENOR_Config_Tool
                             antw[j] = Convert.ToByte(sPort.ReadByte());
                             j++;
                         }
+
+                    }
+                }
+                else if(DeviceName == "AI-UI")
+                {
+                    // AI-UI and 8AQ take only one config byte per channel, so no second frame at
+                    // channel + 8 is sent.
+                    if (comboBoxChannel.SelectedIndex == 1)
+                    {
+                        while (i < 8)
+                        {
+                            //Writing config 
+                            befehl[0] = Convert.ToByte(48); //0
+                            befehl[1] = Convert.ToByte(57); //9
+                            befehl[2] = Convert.ToByte(56); //8 -> Binary Command
+                            befehl[3] = Convert.ToByte(amDevice.address); //Adresse
+                            befehl[4] = Convert.ToByte(47);
+                            befehl[5] = Convert.ToByte(1);
+                            befehl[6] = Convert.ToByte(32);
+                            befehl[7] = Convert.ToByte(i + 1); // Channel1 - 8
+                            befehl[8] = Convert.ToByte(Config1[comboBoxConfig.SelectedIndex]);
+                            befehl[9] = Convert.ToByte(0);
+                            befehl[10] = Convert.ToByte(0);
+                            befehl[11] = Convert.ToByte(0);
+
+                            sPort.Write(befehl, 0, 12);
+
+                            j = 0;
+                            while (j < 11)
+                            {
+                                antw[j] = Convert.ToByte(sPort.ReadByte());
+                                j++;
+                            }
                         
-                        i++;
+                            i++;
+                        }
                     }
-                }
-                else
-                {
-                    //Writing the first configbyte
-                    befehl[0] = Convert.ToByte(48); //0
-                    befehl[1] = Convert.ToByte(57); //9
-                    befehl[2] = Convert.ToByte(56); //8 -> Binary Command
-                    befehl[3] = Convert.ToByte(amDevice.address); //Adresse
-                    befehl[4] = Convert.ToByte(47);
-                    befehl[5] = Convert.ToByte(1);
-                    befehl[6] = Convert.ToByte(32);
-                    befehl[7] = Convert.ToByte(channel + 1); // Channel1
-                    befehl[8] = Convert.ToByte(Config1[comboBoxConfig.SelectedIndex]);
-                    befehl[9] = Convert.ToByte(0);
-                    befehl[10] = Convert.ToByte(0);
-                    befehl[11] = Convert.ToByte(0);
-
-                    sPort.Write(befehl, 0, 12);
-
-                    j = 0;
-                    while (j < 11)
+                    else
                     {
-                        antw[j] = Convert.ToByte(sPort.ReadByte());
-                        j++;
-                    }
-
-                    //Writing the second configbyte
-                    befehl[0] = Convert.ToByte(48); //0
-                    befehl[1] = Convert.ToByte(57); //9
-                    befehl[2] = Convert.ToByte(56); //8 -> Binary Command
-                    befehl[3] = Convert.ToByte(amDevice.address); //Adresse
-                    befehl[4] = Convert.ToByte(47);
-                    befehl[5] = Convert.ToByte(1);
-                    befehl[6] = Convert.ToByte(32);
-                    befehl[7] = Convert.ToByte(channel + 1 + 8); // Channel1 + 8
-                    befehl[8] = Convert.ToByte(Config2[comboBoxConfig.SelectedIndex]);
-                    befehl[9] = Convert.ToByte(0);
-                    befehl[10] = Convert.ToByte(0);
-                    befehl[11] = Convert.ToByte(0);
-
-                    sPort.Write(befehl, 0, 12);
-
-                    j = 0;
-                    while (j < 11)
-                    {
-                        antw[j] = Convert.ToByte(sPort.ReadByte());
-                        j++;
-                    }
-
-                }
-            }
-            else if(DeviceName == "AI-UI")
-            {
-                // AI-UI and 8AQ take only one config byte per channel, so no second frame at
-                // channel + 8 is sent.
-                if (comboBoxChannel.SelectedIndex == 1)
-                {
-                    while (i < 8)
-                    {
-                        //Writing config 
+                        //Writing the config
                         befehl[0] = Convert.ToByte(48); //0
                         befehl[1] = Convert.ToByte(57); //9
                         befehl[2] = Convert.ToByte(56); //8 -> Binary Command
@@ -310,7 +341,7 @@ namespace AM_LANVENOR_Config_Tool
                         befehl[4] = Convert.ToByte(47);
                         befehl[5] = Convert.ToByte(1);
                         befehl[6] = Convert.ToByte(32);
-                        befehl[7] = Convert.ToByte(i + 1); // Channel1 - 8
+                        befehl[7] = Convert.ToByte(channel + 1); // Channel1
                         befehl[8] = Convert.ToByte(Config1[comboBoxConfig.SelectedIndex]);
                         befehl[9] = Convert.ToByte(0);
                         befehl[10] = Convert.ToByte(0);
@@ -324,45 +355,45 @@ namespace AM_LANVENOR_Config_Tool
                             antw[j] = Convert.ToByte(sPort.ReadByte());
                             j++;
                         }
-                        
-                        i++;
-                    }
-                }
-                else
-                {
-                    //Writing the config
-                    befehl[0] = Convert.ToByte(48); //0
-                    befehl[1] = Convert.ToByte(57); //9
-                    befehl[2] = Convert.ToByte(56); //8 -> Binary Command
-                    befehl[3] = Convert.ToByte(amDevice.address); //Adresse
-                    befehl[4] = Convert.ToByte(47);
-                    befehl[5] = Convert.ToByte(1);
-                    befehl[6] = Convert.ToByte(32);
-                    befehl[7] = Convert.ToByte(channel + 1); // Channel1
-                    befehl[8] = Convert.ToByte(Config1[comboBoxConfig.SelectedIndex]);
-                    befehl[9] = Convert.ToByte(0);
-                    befehl[10] = Convert.ToByte(0);
-                    befehl[11] = Convert.ToByte(0);
-
-                    sPort.Write(befehl, 0, 12);
-
-                    j = 0;
-                    while (j < 11)
-                    {
-                        antw[j] = Convert.ToByte(sPort.ReadByte());
-                        j++;
-                    }
                     
+                    }
                 }
-            }
 
-            else if (DeviceName == "8AQ")
-            {
-                if (comboBoxChannel.SelectedIndex == 1)
+                else if (DeviceName == "8AQ")
                 {
-                    while (i < 8)
+                    if (comboBoxChannel.SelectedIndex == 1)
                     {
-                        //Writing config 
+                        while (i < 8)
+                        {
+                            //Writing config 
+                            befehl[0] = Convert.ToByte(48); //0
+                            befehl[1] = Convert.ToByte(57); //9
+                            befehl[2] = Convert.ToByte(56); //8 -> Binary Command
+                            befehl[3] = Convert.ToByte(amDevice.address); //Adresse
+                            befehl[4] = Convert.ToByte(47);
+                            befehl[5] = Convert.ToByte(1);
+                            befehl[6] = Convert.ToByte(32);
+                            befehl[7] = Convert.ToByte(i + 1); // Channel1 - 8
+                            befehl[8] = Convert.ToByte(Config1[comboBoxConfig.SelectedIndex]);
+                            befehl[9] = Convert.ToByte(0);
+                            befehl[10] = Convert.ToByte(0);
+                            befehl[11] = Convert.ToByte(0);
+
+                            sPort.Write(befehl, 0, 12);
+
+                            j = 0;
+                            while (j < 11)
+                            {
+                                antw[j] = Convert.ToByte(sPort.ReadByte());
+                                j++;
+                            }
+
+                            i++;
+                        }
+                    }
+                    else
+                    {
+                        //Writing the config
                         befehl[0] = Convert.ToByte(48); //0
                         befehl[1] = Convert.ToByte(57); //9
                         befehl[2] = Convert.ToByte(56); //8 -> Binary Command
@@ -370,7 +401,7 @@ namespace AM_LANVENOR_Config_Tool
                         befehl[4] = Convert.ToByte(47);
                         befehl[5] = Convert.ToByte(1);
                         befehl[6] = Convert.ToByte(32);
-                        befehl[7] = Convert.ToByte(i + 1); // Channel1 - 8
+                        befehl[7] = Convert.ToByte(channel + 1); // Channel1
                         befehl[8] = Convert.ToByte(Config1[comboBoxConfig.SelectedIndex]);
                         befehl[9] = Convert.ToByte(0);
                         befehl[10] = Convert.ToByte(0);
@@ -385,40 +416,19 @@ namespace AM_LANVENOR_Config_Tool
                             j++;
                         }
 
-                        i++;
                     }
-                }
-                else
-                {
-                    //Writing the config
-                    befehl[0] = Convert.ToByte(48); //0
-                    befehl[1] = Convert.ToByte(57); //9
-                    befehl[2] = Convert.ToByte(56); //8 -> Binary Command
-                    befehl[3] = Convert.ToByte(amDevice.address); //Adresse
-                    befehl[4] = Convert.ToByte(47);
-                    befehl[5] = Convert.ToByte(1);
-                    befehl[6] = Convert.ToByte(32);
-                    befehl[7] = Convert.ToByte(channel + 1); // Channel1
-                    befehl[8] = Convert.ToByte(Config1[comboBoxConfig.SelectedIndex]);
-                    befehl[9] = Convert.ToByte(0);
-                    befehl[10] = Convert.ToByte(0);
-                    befehl[11] = Convert.ToByte(0);
-
-                    sPort.Write(befehl, 0, 12);
-
-                    j = 0;
-                    while (j < 11)
-                    {
-                        antw[j] = Convert.ToByte(sPort.ReadByte());
-                        j++;
-                    }
-
                 }
             }
-
-            // An exception from Open, Write or ReadByte skips this line and leaves the port open
-            // until it is collected.
-            sPort.Close();   
+            catch (TimeoutException)
+            {
+                // The module did not answer within ReadTimeout.
+                MessageBox.Show("Schnittstellenfehler");
+            }
+            finally
+            {
+                // The port is closed also when Write or ReadByte throws.
+                sPort.Close();
+            }
         }
     }
 }

@@ -41,11 +41,23 @@ public class DialogTests : BusTest
     }
 
     [Fact]
-    public void ConfigSetzenWithoutChoiceSendsNothing()
+    public void SetzenWithoutChoiceSendsNothing()
     {
         var aq = UI.Open(UI.Scan(bus.Port), 5);
         UI.Click(OpenDialog<FormConfig>(aq, "buttonReadConf", "listBoxConf", 0), "ButtonSetzen");
+        UI.Click(OpenDialog<FormOutput>(aq, "buttonReadOutput", "checkedListBoxOut", 0), "ButtonSetzen");
         Assert.Empty(bus.Sim.Output.Skip(1));
+    }
+
+    [Fact]
+    public void SetzenShowsSchnittstellenfehlerWhenTheModuleDoesNotAnswer()
+    {
+        var aq = UI.Open(UI.Scan(bus.Port), 5);
+        var config = OpenDialog<FormConfig>(aq, "buttonReadConf", "listBoxConf", 0);
+        var output = OpenDialog<FormOutput>(aq, "buttonReadOutput", "checkedListBoxOut", 0);
+        bus.Sim.Dispose();
+        Assert.Equal("Schnittstellenfehler", UI.MessageOf(() => Setzen(config, "comboBoxConfig", 0)));
+        Assert.Equal("Schnittstellenfehler", UI.MessageOf(() => Setzen(output, "comboBoxOutval", 0)));
     }
 
     [Fact]
