@@ -119,8 +119,9 @@ namespace AM_LANVENOR_Config_Tool
             {
                 if (m_DeviceTree.Nodes[i].IsSelected)
                 {
-                    var data = stream.GetBuffer();
+                    var data = stream.ToArray();
                     var devices = CaptureDeviceList.Instance;
+                    devices[i].OnPacketArrival -= new PacketArrivalEventHandler(device_OnPacketArrival);
                     devices[i].OnPacketArrival += new PacketArrivalEventHandler(device_OnPacketArrival);
                     devices[i].Open();
                     devices[i].SendPacket(data);
@@ -135,8 +136,9 @@ namespace AM_LANVENOR_Config_Tool
         /// </summary>
         private void Send2(MemoryStream stream, int indexAd, int indexDev)
         {
-            var data = stream.GetBuffer();
+            var data = stream.ToArray();
             var devices = CaptureDeviceList.Instance;
+            devices[indexAd].OnPacketArrival -= new PacketArrivalEventHandler(device_OnPacketArrival);
             devices[indexAd].OnPacketArrival += new PacketArrivalEventHandler(device_OnPacketArrival);
             devices[indexAd].Open();
             devices[indexAd].SendPacket(data);
@@ -261,7 +263,7 @@ namespace AM_LANVENOR_Config_Tool
 
             // Fields are written in wire order: Ethernet header, VLAN tag, frame ID, then the DCP
             // request.
-            Ethernet.Encode(stream, multicast_mac, multicast_mac, Ethernet.Type.VLanTaggedFrame);
+            Ethernet.Encode(stream, multicast_mac, OpenEthernetNetwork().EthernetTransport.Adapter.MacAddress, Ethernet.Type.VLanTaggedFrame);
             VLAN.Encode(stream, VLAN.Priorities.Priority0, VLAN.Type.PN);
 
             RT.EncodeFrameId(stream, RT.FrameIds.DCP_Identify_ReqPDU);
@@ -321,13 +323,16 @@ namespace AM_LANVENOR_Config_Tool
                     {
                         var network_device = m_DeviceTree.Nodes[sender.Adapter.Adapter.Name];
                         // The device node key is the MAC string, which later calls parse back with
-                        // PhysicalAddress.Parse.
-                        if (network_device.Nodes.ContainsKey(mac))
-                            network_device.Nodes.RemoveByKey(mac);
+                        // PhysicalAddress.Parse. A device listed already keeps its node and its place,
+                        // so the selection and the stored indices stay on it; only its name is renewed.
+                        var node = network_device.Nodes[mac];
 
                         // The blocks must contain NameOfStation as a string. Otherwise the lookup
                         // or the cast throws inside the Invoke.
-                        var node = network_device.Nodes.Add(mac, (string)blocks[DCP.BlockOptions.DeviceProperties_NameOfStation], 2);
+                        if (node == null)
+                            node = network_device.Nodes.Add(mac, (string)blocks[DCP.BlockOptions.DeviceProperties_NameOfStation], 2);
+                        else
+                            node.Text = (string)blocks[DCP.BlockOptions.DeviceProperties_NameOfStation];
 
                         node.SelectedImageIndex = node.ImageIndex;
 
@@ -385,17 +390,22 @@ namespace AM_LANVENOR_Config_Tool
         private void buttonBlink_Click(object sender, EventArgs e)
         {
             Trace.WriteLine("Sending identify broadcast", null);
+            if (selectedDevice < 0)
+            {
+                Trace.TraceWarning("No device selected");
+                return;
+            }
             var stream = new MemoryStream();
             string destination_mac_str = m_DeviceTree.Nodes[selectedAdapter].Nodes[selectedDevice].Name;
-            var destination_mac = System.Net.NetworkInformation.PhysicalAddress.Parse(m_DeviceTree.SelectedNode.Name);
+            var destination_mac = System.Net.NetworkInformation.PhysicalAddress.Parse(destination_mac_str);
 
-            Ethernet.Encode(stream, destination_mac, destination_mac, Ethernet.Type.VLanTaggedFrame);
+            Ethernet.Encode(stream, destination_mac, CaptureDeviceList.Instance[selectedAdapter].MacAddress, Ethernet.Type.VLanTaggedFrame);
             VLAN.Encode(stream, VLAN.Priorities.Priority0, VLAN.Type.PN);
 
             RT.EncodeFrameId(stream, RT.FrameIds.DCP_Get_Set_PDU);
 
-            // The Control_Signal payload is two zero bytes.
-            byte[] controlData = new byte[2];
+            // The Control_Signal payload is the SignalValue 0x0100: flash once.
+            byte[] controlData = new byte[] { 0x01, 0x00 };
 
             DCP.EncodeSetRequest2(stream,
                 ++m_last_xid,

@@ -1,7 +1,7 @@
 // Stand-in: a Profinet device (a device is not rebuilt). It answers DCP on one interface with
 // its MAC and station name: identify requests get an identify response with NameOfStation, a
-// set of NameOfStation renames it, a set of Control/Signal prints that it flashes, and each set
-// gets a set response. Usage: mono ProfinetDevice.exe MAC NAME [INTERFACE, default lo]
+// set of NameOfStation renames it, a set of Control/Signal with SignalValue 0x0100 (flash once)
+// prints that it flashes, and each set gets a set response. Usage: mono ProfinetDevice.exe MAC NAME [INTERFACE, default lo]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -48,7 +48,7 @@ class ProfinetDevice
                     name = (string)block.Value;
                     Console.WriteLine("Neuer Name: " + name);
                 }
-                else if (block.Key == DCP.BlockOptions.Control_Signal)
+                else if (block.Key == DCP.BlockOptions.Control_Signal && ((byte[])block.Value).SequenceEqual(new byte[] { 0x01, 0x00 }))
                     Console.WriteLine("Blinken: " + name);
                 // Control/Response: option, suboption, error code 0, one pad byte.
                 DCP.WriteUInt16(blocks_out, (ushort)DCP.BlockOptions.Control_Response);

@@ -72,6 +72,20 @@ public class ProfinetWindowTests : IDisposable
     }
 
     [Fact]
+    public void BlinkenBeforeADeviceIsChosenSendsNothingAndThenFlashesTheLastChosenDevice()
+    {
+        UI.Click(form, "buttonBlink");
+        SucheAndSelect("geraet-a");
+        // The adapter after the device, and a new search that answers again.
+        tree.SelectedNode = tree.Nodes["lo"];
+        UI.Click(form, "buttonOK");
+        UI.Wait(() => false, 1000);
+        UI.Click(form, "buttonBlink");
+        Assert.True(UI.Wait(() => first.Output.Contains("Blinken: geraet-a"), 5000));
+        Assert.DoesNotContain("Blinken: geraet-b", second.Output);
+    }
+
+    [Fact]
     public void NameAendernRenamesTheSelectedDevice()
     {
         SucheAndSelect("geraet-a");
