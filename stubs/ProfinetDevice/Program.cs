@@ -1,7 +1,8 @@
 // Stand-in: a Profinet device (a device is not rebuilt). It answers DCP on one interface with
 // its MAC and station name: identify requests get an identify response with NameOfStation, a
 // set of NameOfStation renames it, a set of Control/Signal with SignalValue 0x0100 (flash once)
-// prints that it flashes, and each set gets a set response. Usage: mono ProfinetDevice.exe MAC NAME [INTERFACE, default lo]
+// prints that it flashes, and each set gets a set response.
+// Usage: mono ProfinetDevice.exe MAC NAME [INTERFACE, default lo]
 using System;
 using System.Collections.Generic;
 using System.IO;
