@@ -167,7 +167,15 @@ namespace AM_LANVENOR_Config_Tool
                 sPort.ReadTimeout = 500;
                 // The port is opened only once speed and parity have been set, so the link runs at
                 // 115200 baud with Parity.None ("0" parses to value 0).
-                sPort.Open();
+                try
+                {
+                    sPort.Open();
+                }
+                catch
+                {
+                    MessageBox.Show("Schnittstellenfehler");
+                    return;
+                }
             }
             else
                 return;

@@ -90,7 +90,15 @@ namespace AM_LANVENOR_Config_Tool
                 // The numeric string "0" parses to Parity.None.
                 sc.Parity = (System.IO.Ports.Parity)Enum.Parse(typeof(System.IO.Ports.Parity), parity);
                 sc.ReadTimeout = 500;
-                sc.Open();
+                try
+                {
+                    sc.Open();
+                }
+                catch
+                {
+                    MessageBox.Show("Schnittstellenfehler");
+                    return;
+                }
             }
             else
             {

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using AM_LANVENOR_Config_Tool;
@@ -50,12 +51,15 @@ public class DialogTests : BusTest
     }
 
     [Fact]
-    public void SetzenShowsSchnittstellenfehlerWhenTheModuleDoesNotAnswer()
+    public void SetzenShowsSchnittstellenfehlerWhenTheModuleDoesNotAnswerOrThePortIsGone()
     {
         var aq = UI.Open(UI.Scan(bus.Port), 5);
         var config = OpenDialog<FormConfig>(aq, "buttonReadConf", "listBoxConf", 0);
         var output = OpenDialog<FormOutput>(aq, "buttonReadOutput", "checkedListBoxOut", 0);
         bus.Sim.Dispose();
+        Assert.Equal("Schnittstellenfehler", UI.MessageOf(() => Setzen(config, "comboBoxConfig", 0)));
+        Assert.Equal("Schnittstellenfehler", UI.MessageOf(() => Setzen(output, "comboBoxOutval", 0)));
+        File.Delete(bus.Port);
         Assert.Equal("Schnittstellenfehler", UI.MessageOf(() => Setzen(config, "comboBoxConfig", 0)));
         Assert.Equal("Schnittstellenfehler", UI.MessageOf(() => Setzen(output, "comboBoxOutval", 0)));
     }
