@@ -12,7 +12,7 @@ namespace AM_LANVENOR_Config_Tool
             DeviceName = mDeviceName;
             com_port = comPort;
             channel = channelX;
-            caldaNia = device;
+            amDevice = device;
             // Relay bytes are copied once, so each command is built from the output state as it
             // was when the dialog opened. 8DM and the first 16DQ byte both come from Outputs_.
             relaisdaten8DM = device.Outputs_;
@@ -64,7 +64,7 @@ namespace AM_LANVENOR_Config_Tool
            }
         string DeviceName;
         string com_port;
-        AMdevice caldaNia;
+        AMdevice amDevice;
         int channel = -1;
         byte[] val1 = new byte[5];
         byte[] val2 = new byte[5];
@@ -105,7 +105,6 @@ namespace AM_LANVENOR_Config_Tool
                 return;
             }
 
-            int i = 0;
             int a = 0;
             byte[] sendArray = new byte[12];
             byte[] dataX = new byte[11];
@@ -127,7 +126,7 @@ namespace AM_LANVENOR_Config_Tool
                            sendArray[0] = Convert.ToByte(48);
                            sendArray[1] = Convert.ToByte(57);
                            sendArray[2] = Convert.ToByte(56);
-                           sendArray[3] = Convert.ToByte(caldaNia.address);
+                           sendArray[3] = Convert.ToByte(amDevice.address);
                            sendArray[4] = Convert.ToByte(43);
                            sendArray[5] = Convert.ToByte(17);
                            sendArray[6] = Convert.ToByte(100);
@@ -162,7 +161,7 @@ namespace AM_LANVENOR_Config_Tool
                                sendArray[0] = Convert.ToByte(48);
                                sendArray[1] = Convert.ToByte(57);
                                sendArray[2] = Convert.ToByte(56);
-                               sendArray[3] = Convert.ToByte(caldaNia.address);
+                               sendArray[3] = Convert.ToByte(amDevice.address);
                                sendArray[4] = Convert.ToByte(47);
                                sendArray[5] = Convert.ToByte(0);
                                sendArray[6] = Convert.ToByte(98);
@@ -191,7 +190,7 @@ namespace AM_LANVENOR_Config_Tool
                                sendArray[0] = Convert.ToByte(48);
                                sendArray[1] = Convert.ToByte(57);
                                sendArray[2] = Convert.ToByte(56);
-                               sendArray[3] = Convert.ToByte(caldaNia.address);
+                               sendArray[3] = Convert.ToByte(amDevice.address);
                                sendArray[4] = Convert.ToByte(47);
                                sendArray[5] = Convert.ToByte(0);
                                sendArray[6] = Convert.ToByte(98);
@@ -225,7 +224,7 @@ namespace AM_LANVENOR_Config_Tool
                            sendArray[0] = Convert.ToByte(48);
                            sendArray[1] = Convert.ToByte(57);
                            sendArray[2] = Convert.ToByte(56);
-                           sendArray[3] = Convert.ToByte(caldaNia.address);
+                           sendArray[3] = Convert.ToByte(amDevice.address);
                            sendArray[4] = Convert.ToByte(47);
                            sendArray[5] = Convert.ToByte(0);
                            sendArray[6] = Convert.ToByte(98);
