@@ -31,7 +31,7 @@ namespace AM_LANVENOR_Config_Tool{
         /// </summary>
         private void InitializeComponent()
         {
-            this.buttonOK = new System.Windows.Forms.Button();
+            this.buttonSearch = new System.Windows.Forms.Button();
             this.m_DeviceTree = new System.Windows.Forms.TreeView();
             this.button1 = new System.Windows.Forms.Button();
             this.textBox1 = new System.Windows.Forms.TextBox();
@@ -39,15 +39,15 @@ namespace AM_LANVENOR_Config_Tool{
             this.button2 = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
-            // buttonOK
+            // buttonSearch
             // 
-            this.buttonOK.Location = new System.Drawing.Point(12, 222);
-            this.buttonOK.Name = "buttonOK";
-            this.buttonOK.Size = new System.Drawing.Size(75, 23);
-            this.buttonOK.TabIndex = 1;
-            this.buttonOK.Text = "Suche";
-            this.buttonOK.UseVisualStyleBackColor = true;
-            this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
+            this.buttonSearch.Location = new System.Drawing.Point(12, 222);
+            this.buttonSearch.Name = "buttonSearch";
+            this.buttonSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonSearch.TabIndex = 1;
+            this.buttonSearch.Text = "Suche";
+            this.buttonSearch.UseVisualStyleBackColor = true;
+            this.buttonSearch.Click += new System.EventHandler(this.buttonSearch_Click);
             // 
             // m_DeviceTree
             // 
@@ -104,7 +104,7 @@ namespace AM_LANVENOR_Config_Tool{
             this.Controls.Add(this.textBox1);
             this.Controls.Add(this.button1);
             this.Controls.Add(this.m_DeviceTree);
-            this.Controls.Add(this.buttonOK);
+            this.Controls.Add(this.buttonSearch);
             this.Name = "FormEthernet";
             this.Text = "Profinet-Geräte ( Schnittstellen werden eingelesen...  )";
             this.Shown += new System.EventHandler(this.FormEthernet_Load);
@@ -115,7 +115,7 @@ namespace AM_LANVENOR_Config_Tool{
 
         #endregion
 
-        private Button buttonOK;
+        private Button buttonSearch;
         private TreeView m_DeviceTree;
         private Button button1;
         private TextBox textBox1;

@@ -45,11 +45,6 @@ namespace AM_LANVENOR_Config_Tool
             m_DeviceTree.ExpandAll();
         }
 
-        private void buttonSearch_Click(object sender, EventArgs e)
-        {
-
-        }
-
         private void AddNetwork(ICaptureDevice pcap_device, bool add_to_settings)
         {
             // Adding an adapter again discards its old entry and its tree node, including any
@@ -369,7 +364,7 @@ namespace AM_LANVENOR_Config_Tool
             return m_networks[network_name];
         }
 
-        private void buttonOK_Click(object sender, EventArgs e)
+        private void buttonSearch_Click(object sender, EventArgs e)
         {
             var network = OpenEthernetNetwork();
             if (network == null)

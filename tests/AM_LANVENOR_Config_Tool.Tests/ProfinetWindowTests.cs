@@ -44,7 +44,7 @@ public class ProfinetWindowTests : IDisposable
     void SucheAndSelect(string name)
     {
         tree.SelectedNode = tree.Nodes["lo"];
-        UI.Click(form, "buttonOK");
+        UI.Click(form, "buttonSearch");
         Assert.True(UI.Wait(() => Devices().Contains(name), 5000), "not found: " + name);
         tree.SelectedNode = tree.Nodes["lo"].Nodes.Cast<TreeNode>().Single(n => n.Text == name);
     }
@@ -78,7 +78,7 @@ public class ProfinetWindowTests : IDisposable
         SucheAndSelect("geraet-a");
         // The adapter after the device, and a new search that answers again.
         tree.SelectedNode = tree.Nodes["lo"];
-        UI.Click(form, "buttonOK");
+        UI.Click(form, "buttonSearch");
         UI.Wait(() => false, 1000);
         UI.Click(form, "buttonBlink");
         Assert.True(UI.Wait(() => first.Output.Contains("Blinken: geraet-a"), 5000));
