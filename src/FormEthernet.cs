@@ -186,7 +186,7 @@ namespace AM_LANVENOR_Config_Tool
                 throw new NotImplementedException();
         }
 
-        private void m_DataGrid_PropertyValueChanged()
+        private void SetNameOfStation()
         {
             Cursor = Cursors.WaitCursor;
             try
@@ -203,7 +203,6 @@ namespace AM_LANVENOR_Config_Tool
                     return;
                 }
 
-                string destination_mac_str = m_DeviceTree.SelectedNode.Name;
                 var destination_mac = System.Net.NetworkInformation.PhysicalAddress.Parse(m_DeviceTree.SelectedNode.Name);
                 DCP.BlockOptionMeta block_option = new DCP.BlockOptionMeta("DeviceProperties_NameOfStation", 2, 2, true, true);
                 block_option.BlockOption = DCP.BlockOptions.DeviceProperties_NameOfStation;
@@ -214,12 +213,10 @@ namespace AM_LANVENOR_Config_Tool
                 block_option.SubOption = 2;
 
                 // Convert data to bytes
-                object value = textBox1.Text;
-                
                 byte[] data = null;
                 try
                 {
-                    data = ObjectToByteArray(value);
+                    data = ObjectToByteArray(textBox1.Text);
                 }
                 catch (Exception ex)
                 {
@@ -379,7 +376,7 @@ namespace AM_LANVENOR_Config_Tool
 
         private void button1_Click(object sender, EventArgs e)
         {
-            m_DataGrid_PropertyValueChanged();
+            SetNameOfStation();
         }
 
         private void buttonBlink_Click(object sender, EventArgs e)
