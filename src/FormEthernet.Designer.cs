@@ -107,7 +107,7 @@ namespace AM_LANVENOR_Config_Tool{
             this.Controls.Add(this.buttonSearch);
             this.Name = "FormEthernet";
             this.Text = "Profinet-Geräte ( Schnittstellen werden eingelesen...  )";
-            this.Shown += new System.EventHandler(this.FormEthernet_Load);
+            this.Shown += new System.EventHandler(this.FormEthernet_Shown);
             this.ResumeLayout(false);
             this.PerformLayout();
 

@@ -437,10 +437,10 @@ namespace AM_LANVENOR_Config_Tool
         }
 
         /// <summary>
-        /// This is wired to Shown, not Load, so the window is already visible with its reading
-        /// title while adapters are enumerated.
+        /// Runs on Shown, so the window is already visible with its reading title while adapters
+        /// are enumerated.
         /// </summary>
-        private void FormEthernet_Load(object sender, EventArgs e)
+        private void FormEthernet_Shown(object sender, EventArgs e)
         {
             AddNetworkInterface();
             Text = "Profinet - Geräte";
