@@ -883,7 +883,7 @@ namespace AM_LANVENOR_Config_Tool
                             // gives 50%. Values up to 28000 still show a percentage, up to 101%.
                             if (AMDev[i].Inputs[j] >= 0 && AMDev[i].Inputs[j] <= 28000)
                             {
-                                stemp = ((int)((AMDev[i].Inputs[j] * 100) / 27648)).ToString();
+                                stemp = (AMDev[i].Inputs[j] * 100 / 27648).ToString();
                                 stemp += "%";
                             }
                             else if (AMDev[i].Inputs[j] == 32767) stemp = "Ü";
@@ -1009,7 +1009,7 @@ namespace AM_LANVENOR_Config_Tool
                             // On 8AQ each channel has two adjacent bits, so n steps by 4. Byte 3
                             // covers channels 0..3 and byte 4 covers channels 4..7. Example: bits
                             // 0b00000110 set Error2 of channel 0 and Error1 of channel 1.
-                            if ((tempB & (int)(n * 2)) < 1)
+                            if ((tempB & (n * 2)) < 1)
                                 AMDev[i].Error2[j] = 0;
                             else AMDev[i].Error2[j] = 1;
                             checkedListBoxError.Items.Add(j.ToString() + " - " + AMDev[i].Error1[j].ToString() + " (" + AMDev[i].Error2[j].ToString() + ")");
@@ -1026,7 +1026,7 @@ namespace AM_LANVENOR_Config_Tool
                             if ((tempB2 & n) < 1)
                                 AMDev[i].Error1[j] = 0;
                             else AMDev[i].Error1[j] = 1;
-                            if ((tempB2 & (int)(n * 2)) < 1)
+                            if ((tempB2 & (n * 2)) < 1)
                                 AMDev[i].Error2[j] = 0;
                             else AMDev[i].Error2[j] = 1;
                             checkedListBoxError.Items.Add(j.ToString() + " - " + AMDev[i].Error1[j].ToString() + " (" + AMDev[i].Error2[j].ToString() + ")");
@@ -1075,7 +1075,7 @@ namespace AM_LANVENOR_Config_Tool
                         byte tempB = (byte)readDevice(98, 0, AMDev[i].address, 1, AMDev[i].Type);
                         // The raw byte is kept separately from the per-bit array so it can be used
                         // unchanged as a whole-byte value.
-                        AMDev[i].Outputs_ = (byte)tempB; // speichern in Variabler ohne Plotnummer
+                        AMDev[i].Outputs_ = tempB; // speichern in Variabler ohne Plotnummer
                         for (int j = 0; j < 8; j++)
                         {
                             AMDev[i].Outputs[j] = (tempB & n) >= 1 ? 1 : 0;
@@ -1085,7 +1085,7 @@ namespace AM_LANVENOR_Config_Tool
                             n *= 2;
                         }
                         tempB = (byte)readDevice(98, 0, AMDev[i].address, 2, AMDev[i].Type);
-                        AMDev[i].Outputs2_ = (byte)tempB;
+                        AMDev[i].Outputs2_ = tempB;
                         n = 1;
                         for (int j = 0; j < 8; j++)
                         {
@@ -1101,7 +1101,7 @@ namespace AM_LANVENOR_Config_Tool
                     {
                         checkedListBoxOut.Items.Clear();
                         byte tempB = (byte)readDevice(32, 0, AMDev[i].address, 1, AMDev[i].Type);
-                        AMDev[i].Outputs_ = (byte)tempB; // speichern in Variabler ohne Plotnummer
+                        AMDev[i].Outputs_ = tempB; // speichern in Variabler ohne Plotnummer
                         for (int j = 0; j < 8; j++)
                         {
                             if ((tempB & n) < 1)
