@@ -15,11 +15,11 @@ namespace AM_LANVENOR_Config_Tool
         /// selectedIndexV is the one this form shows and reads. The passed SerialPort is stored,
         /// but every bus transaction opens a new port from the port name.
         /// </summary>
-        public FormDevice(AMdevice[] my, string comport, SerialPort myserialport, int selectedIndexV, string headLine)
+        public FormDevice(AMdevice[] devices, string comport, SerialPort myserialport, int selectedIndexV, string headLine)
         {
             InitializeComponent();
             this.Text = headLine;
-            AMDev = my;
+            AMDev = devices;
             selectedIndex = selectedIndexV;
             com_port = comport;
             myserialportX = myserialport;
