@@ -56,7 +56,7 @@ namespace AM_LANVENOR_Config_Tool
             serialPort = new SerialPort();
             serialPort.PortName = comboBoxPort.Text;
             serialPort.BaudRate = 115200;
-            serialPort.Parity = (Parity)Enum.Parse(typeof(Parity), "0");
+            serialPort.Parity = Parity.None;
             serialPort.ReadTimeout = 100;
             try
             {
